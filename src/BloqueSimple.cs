@@ -1,0 +1,106 @@
+using UnityEngine;
+
+/// <summary>
+/// Plain block whose successor is picked by weights that depend on difficulty.
+/// </summary>
+public class BloqueSimple : BloquePadre { 
+    public BloquePadre[] _posiblesBloques;
+	public float[] _probabilidades;
+	public BloqueProbabilidad[] _multiprobabilidades;
+	
+	private float[] _rangosProbabilidades;
+	private float _probabilidadMax;
+
+	void Awake()
+	{
+		CopiarProbabilidadesAntiguas();
+
+		// Difficulty is read once here, so a block keeps the odds of when it was created.
+		int dificultad = ManagerDificultad.instance.GetDificultad();
+
+		_rangosProbabilidades = new float[_multiprobabilidades.Length];
+
+		for (int i = 0; i < _multiprobabilidades.Length; i++)
+		{
+			// Clamped to the last authored weight when difficulty goes past the list.
+			int indiceDificultad = Mathf.Min(dificultad, _multiprobabilidades[i]._probabilidades.Length-1);
+
+			if (i == 0)
+			{
+				_rangosProbabilidades[i] = _multiprobabilidades[i]._probabilidades[indiceDificultad];
+			}
+			else
+			{
+				// Running totals as in the fork block: weights 1 and 3 give limits 1 and 4.
+				_rangosProbabilidades[i] = _multiprobabilidades[i]._probabilidades[indiceDificultad] + _rangosProbabilidades[i-1];
+			}
+			_probabilidadMax = _probabilidadMax + _multiprobabilidades[i]._probabilidades[indiceDificultad];
+		}
+		
+	}
+	
+	public override BloquePadre getBloqueSiguiente()
+	{
+		float random = Random.Range(0f, _probabilidadMax);
+		int indiceBloque = -1;
+		int i = 0;
+		for (; i < _rangosProbabilidades.Length; i++)
+		{
+            if (random < _rangosProbabilidades[i])
+			{
+				indiceBloque = i;
+				break;
+			}
+		}
+		
+		return _posiblesBloques[i];
+	}
+
+	/// <summary>
+	/// Keeps _probabilidades as the source for the difficulty-0 weight of every entry.
+	/// </summary>
+	private void CopiarProbabilidadesAntiguas()
+	{
+		if (_posiblesBloques.Length > 0)
+		{
+			
+			// Reallocating when the array is shorter than the block list discards every existing
+			// per-difficulty weight.
+			if(_multiprobabilidades == null || _multiprobabilidades.Length<_posiblesBloques.Length){
+				_multiprobabilidades = new BloqueProbabilidad[_posiblesBloques.Length];
+			}
+			
+			for (int i = 0; i < _posiblesBloques.Length; i++)
+			{			
+				if (_multiprobabilidades[i] == null)
+				{
+					float[] _probabilidadsC = new float[1];
+					_probabilidadsC[0] = _probabilidades[i];
+					_multiprobabilidades[i] = new BloqueProbabilidad(_probabilidadsC);
+				}
+				else if (_multiprobabilidades[i]._probabilidades == null || _multiprobabilidades[i]._probabilidades.Length<1){
+					float[] _probabilidadsC = new float[1];
+					_probabilidadsC[0] = _probabilidades[i];
+					_multiprobabilidades[i] = new BloqueProbabilidad(_probabilidadsC);
+				}
+				else
+				{
+					// Only entry 0 is replaced; weights for higher difficulties stay as authored.
+					_multiprobabilidades[i]._probabilidades[0] = _probabilidades[i];
+				}
+			}
+		}
+	}
+}
+
+[System.Serializable]
+public class BloqueProbabilidad
+{
+	[SerializeField]
+	public float[] _probabilidades;
+	
+	public BloqueProbabilidad(float[] probabilidades)
+	{
+		_probabilidades = probabilidades;
+	}
+}
