@@ -59,9 +59,8 @@ public class BotonBuy : MonoBehaviour
             if (GameObject.Find("ManagerJuego").GetComponent<IAPSkyfighter>().CheckBuy(_sku))
             {
                 ZPlayerPrefs.Initialize("YOUR_PREFS_KEY", "YOUR_PREFS_SALT");
-                // The store confirmed the purchase, so it is stored locally under MISSION01
-                // regardless of _sku.
-                ZPlayerPrefs.SetInt("MISSION01", 1);
+                // The store confirmed the purchase, so it is stored locally under its _sku.
+                ZPlayerPrefs.SetInt(_sku, 1);
                 ZPlayerPrefs.Save();
 
                 _playButton.SetActive(true);

@@ -85,8 +85,8 @@ public class CintaTransportadora : MonoBehaviour {
             // The freed slot becomes the tail, and the head moves forward by one with wraparound.
             _indiceUltimo = _indicePrimero;
             _indicePrimero = (_indicePrimero + 1) % _numeroBloques;
-            // Tracks the old tail's exit, which is where the new block begins.
-            _nextActual = ultimo._nextPoint;           
+            // Next trigger is the new head's exit, one block ahead of the one just passed.
+            _nextActual = _MisBloques[_indicePrimero]._nextPoint;           
 			ultimo.SetNextRuta(nuevo.GetPrimeroRuta());
         }
     }

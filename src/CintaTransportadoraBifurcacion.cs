@@ -174,7 +174,8 @@ public class CintaTransportadoraBifurcacion : MonoBehaviour {
             if (nuevo.GetType() == typeof(BloqueBifurcacion))
             {
                 _bifurcando = true;
-                // Stops at a new fork; the indices below are still set to the full ring.
+                // Stops at a new fork, which becomes the tail.
+                _indiceUltimo = i;
                 break;
             }
 
@@ -183,8 +184,8 @@ public class CintaTransportadoraBifurcacion : MonoBehaviour {
             yield return new WaitForEndOfFrame();
         }
 
-        // Head is reset to 0 and tail to the last slot, matching the rebuilt order.
-        _indiceUltimo = _numeroBloques - 1;
+        // Head is reset to 0; without a fork the tail is the last slot.
+        if (!_bifurcando) _indiceUltimo = _numeroBloques - 1;
         _indicePrimero = 0;
     }
 

@@ -27,6 +27,7 @@ public class MisilRecto : MonoBehaviour, iDamageable
 
 		_player = ManagerReferencias.instance._playerControl;
 		_bloquePadre = GetComponentInParent<BloqueSimple> ();
+		_arrancado = false;
 	}
 	
 	bool _arrancado = false;
