@@ -48,8 +48,9 @@ public static class Program
 
 	static void Ejecutar(string[] c)
 	{
-		GameObject go = c.Length > 1 && c[0] != "wait" && c[0] != "touch" && c[0] != "release" ? GameObject.Find(c[1]) : null;
-		if (go == null && c.Length > 1 && (c[0] == "click" || c[0] == "gaze" || c[0] == "slide" || c[0] == "select"))
+		bool conNombre = c.Length > 1 && (c[0] == "click" || c[0] == "gaze" || c[0] == "slide" || c[0] == "select" || c[0] == "show");
+		GameObject go = conNombre ? GameObject.Find(c[1]) : null;
+		if (conNombre && go == null)
 		{
 			Console.WriteLine("no active object named " + c[1]);
 			return;

@@ -157,7 +157,7 @@ namespace UnityEngine
 			Refresh(mb);
 		}
 
-		/// <summary>Awake and OnEnable of a new clone's scripts, now.</summary>
+		/// <summary>Hands a new clone's scripts to the frame loop, ready to wake.</summary>
 		internal static void Activate(GameObject root)
 		{
 			foreach (Component c in root._components)
