@@ -18,6 +18,13 @@ public class MisilRecto : MonoBehaviour, iDamageable
 
 	PlayerControl _player;
 	BloqueSimple _bloquePadre;
+	Vector3 _posicionLocal;
+	
+	void Awake()
+	{
+		// The prefab's place under its launcher, restored on each reuse from the pool.
+		_posicionLocal = transform.localPosition;
+	}
 	
 	void OnEnable()
 	{
@@ -28,6 +35,7 @@ public class MisilRecto : MonoBehaviour, iDamageable
 		_player = ManagerReferencias.instance._playerControl;
 		_bloquePadre = GetComponentInParent<BloqueSimple> ();
 		_arrancado = false;
+		transform.localPosition = _posicionLocal;
 	}
 	
 	bool _arrancado = false;

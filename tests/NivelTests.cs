@@ -432,6 +432,10 @@ public class NivelTests
 		Engine.Run(0.2f);
 		MisilRecto m = C2.GetComponentsInChildren<MisilRecto>().First();
 		Transform t = m.transform.parent, g = t.parent;
+		// It flies first, so the pool hands back a launcher whose missile has moved away from it.
+		P.position = new Vector3(50, 0, t.position.z - 190);
+		Engine.Run(1);
+		Assert.True(Vector3.Distance(m.transform.position, t.position) > 10);
 		Vector3 tiro = m.transform.position + Vector3.up;
 		m.RecibeDamage(1, tiro);
 		Assert.False(t.gameObject.activeSelf);
@@ -439,6 +443,7 @@ public class NivelTests
 		Transform prefab = g.GetComponent<GeneradorObstaculoEnEspacio>()._posiblesElementos.Single(x => x.name == "Misil_terrestre").transform;
 		Vector3 lejos = new Vector3(50, 0, P.position.z + 300);
 		Assert.Same(t, F3DPool.instance.Spawn(prefab, lejos, Quaternion.identity, g));
+		Cerca(lejos, m.transform.position);
 		lejos = m.transform.position;
 		Engine.Run(0.5f);
 		Assert.Equal(lejos, m.transform.position);
