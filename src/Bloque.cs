@@ -58,7 +58,8 @@ public class Bloque : MonoBehaviour {
         float valorElegido = Random.Range(0f, _probabilidadMax);
         int indiceParaBloqueRecorrido = -1;
         int i = 0;
-        for (; i < _rangosProbabilidades.Length; i++)
+        // The draw can equal the maximum, and all weights can be 0: what no range takes is the last.
+        for (; i < _rangosProbabilidades.Length - 1; i++)
         {
             if (valorElegido < _rangosProbabilidades[i])
             {

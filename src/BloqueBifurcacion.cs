@@ -43,11 +43,11 @@ public class BloqueBifurcacion : BloquePadre
     public override BloquePadre getBloqueSiguiente()
     {
         // A draw in [0,max) lands in the first range whose limit exceeds it; a draw of 4 picks
-        // index 1.
+        // index 1. A draw of max, or any draw when all weights are 0, falls to the last.
         float random = Random.Range(0f, _probabilidadMax);
         int indiceBloque = -1;
         int i = 0;
-        for (; i < _rangosProbabilidades.Length; i++)
+        for (; i < _rangosProbabilidades.Length - 1; i++)
         {
             if (random < _rangosProbabilidades[i])
             {
@@ -56,7 +56,7 @@ public class BloqueBifurcacion : BloquePadre
             }
         }
 
-        // Returns by loop index; if no range matched, the index equals the array length.
+        // Returns by loop index; if no range matched, the index is the last one.
         return _posiblesBloques[i];
     }
 

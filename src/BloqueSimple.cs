@@ -44,7 +44,8 @@ public class BloqueSimple : BloquePadre {
 		float random = Random.Range(0f, _probabilidadMax);
 		int indiceBloque = -1;
 		int i = 0;
-		for (; i < _rangosProbabilidades.Length; i++)
+		// The draw can equal the maximum, and all weights can be 0: what no range takes is the last.
+		for (; i < _rangosProbabilidades.Length - 1; i++)
 		{
             if (random < _rangosProbabilidades[i])
 			{
@@ -64,10 +65,10 @@ public class BloqueSimple : BloquePadre {
 		if (_posiblesBloques.Length > 0)
 		{
 			
-			// Reallocating when the array is shorter than the block list discards every existing
+			// An array shorter than the block list is lengthened, keeping every authored
 			// per-difficulty weight.
 			if(_multiprobabilidades == null || _multiprobabilidades.Length<_posiblesBloques.Length){
-				_multiprobabilidades = new BloqueProbabilidad[_posiblesBloques.Length];
+				System.Array.Resize(ref _multiprobabilidades, _posiblesBloques.Length);
 			}
 			
 			for (int i = 0; i < _posiblesBloques.Length; i++)

@@ -20,6 +20,7 @@ public class CintaTransportadoraBifurcacion : MonoBehaviour {
     private Transform _nextActual;
 	public bool _crearAlInicio = true;
 	private bool _iniciado;
+	private bool _reconstruyendo;
 
 
     void Start() {		
@@ -56,7 +57,8 @@ public class CintaTransportadoraBifurcacion : MonoBehaviour {
 	}
 
     void Update() {
-		if (_iniciado) {
+		// Recycling waits while the ring is rebuilt, as its indices are only set at the end.
+		if (_iniciado && !_reconstruyendo) {
 			if (!_bifurcando) {
 				UpdateNormal ();
 			} else {
@@ -151,6 +153,7 @@ public class CintaTransportadoraBifurcacion : MonoBehaviour {
     {
         Vector3 posicionDelNuevo = Vector3.zero;
         Quaternion rotacionNuevo = transform.rotation;
+        _reconstruyendo = true;
 
 
 
@@ -187,6 +190,7 @@ public class CintaTransportadoraBifurcacion : MonoBehaviour {
         // Head is reset to 0; without a fork the tail is the last slot.
         if (!_bifurcando) _indiceUltimo = _numeroBloques - 1;
         _indicePrimero = 0;
+        _reconstruyendo = false;
     }
 
 	IEnumerator DestroyConRetraso(GameObject basura)

@@ -94,11 +94,11 @@ public class EscenaMuerte : MonoBehaviour {
 
     /// <summary>
     /// Lower numbers are better ranks, so only a smaller value than the starting rank triggers the
-    /// animation.
+    /// animation; with no rank stored (read as 0) any rank does.
     /// </summary>
     public void ActualizaRanking(int nuevoRank)
     {
-        if (nuevoRank < _rankAtStart)
+        if (_rankAtStart == 0 || nuevoRank < _rankAtStart)
         {
             StartCoroutine(MostrarRankMejorado(nuevoRank));
         }

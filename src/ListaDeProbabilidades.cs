@@ -31,13 +31,14 @@ public class ListaDeProbabilidades : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The first index whose running total exceeds a draw in [0, max].
+	/// The first index whose running total exceeds a draw in [0, max]; the last when none does
+	/// (a draw of max, or all weights 0).
 	/// </summary>
 	protected int SeleccionaIndiceAleatorio()
 	{
 		float random = Random.Range(0f, _probabilidadMax);
 		int i = 0;
-		for (; i < _rangosProbabilidades.Length; i++)
+		for (; i < _rangosProbabilidades.Length - 1; i++)
 		{
 			if (random < _rangosProbabilidades[i])
 			{

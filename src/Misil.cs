@@ -35,6 +35,7 @@ public class Misil : MonoBehaviour
 
 	bool _predictivo = true;
 	Vector3 _playerLastPosition;
+	bool _hayPlayerLastPosition;
 	public float _tiempoPredictivo;
 	
 	void Awake()
@@ -56,6 +57,7 @@ public class Misil : MonoBehaviour
 		// While the coroutine runs, turn speed falls as the missile nears the player.
 		StartCoroutine (CaidaDeAlignSpeed ());
 		_predictivo = true;
+		_hayPlayerLastPosition = false;
 		_alignSpeed = _alignSpeedAtStart;
 	}
 
@@ -71,14 +73,17 @@ public class Misil : MonoBehaviour
 		if(transform.position.z < _player.transform.position.z)
 		{
 			OnMissileDestroy();
+			return;
 		}
 
 		if (_predictivo) {
 			Vector3 targetPlayerPosition = _player.transform.position + _targetError.x*Vector3.right+_targetError.y*Vector3.up;
 			// _playerLastPosition holds the aim point from the previous frame, so prediction can
-			// use the player's movement.
+			// use the player's movement; on the first frame after a spawn it is this frame's.
+			if (!_hayPlayerLastPosition) _playerLastPosition = targetPlayerPosition;
 			targetPos = F3DPredictTrajectory.Predict (transform.position, targetPlayerPosition, _playerLastPosition, _velocidadMS);			
 			_playerLastPosition = targetPlayerPosition;
+			_hayPlayerLastPosition = true;
 		}
 
 		// Blends towards the target by deltaTime * _alignSpeed each frame, so a higher _alignSpeed

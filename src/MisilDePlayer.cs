@@ -36,6 +36,7 @@ public class MisilDePlayer : MonoBehaviour
 
 	bool _predictivo = true;
 	Vector3 _targetLastPosition;
+	bool _hayTargetLastPosition;
 	
 	void Awake()
 	{
@@ -55,6 +56,7 @@ public class MisilDePlayer : MonoBehaviour
 		_alignSpeed = _alignSpeedAtStart;
 		StartCoroutine (CaidaDeAlignSpeed ());
 		_predictivo = true;
+		_hayTargetLastPosition = false;
 		_alignSpeed = _alignSpeedAtStart;
 	}
 
@@ -69,9 +71,11 @@ public class MisilDePlayer : MonoBehaviour
 		if (_predictivo && _target!=null) {
 			Vector3 targetPosition = _target.position + _targetError.x*Vector3.right+_targetError.y*Vector3.up + _offsetTarget;
 			// _targetLastPosition is the aim point from the previous frame and is used to estimate
-			// the target's motion.
+			// the target's motion; on the first frame after a spawn it is this frame's.
+			if (!_hayTargetLastPosition) _targetLastPosition = targetPosition;
 			targetPos = F3DPredictTrajectory.Predict (transform.position, targetPosition, _targetLastPosition, _velocidadMS);			
 			_targetLastPosition = targetPosition;
+			_hayTargetLastPosition = true;
 
 			transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(targetPos - transform.position), Time.deltaTime * _alignSpeed);
 		}

@@ -45,6 +45,7 @@ public class MisilRecto : MonoBehaviour, iDamageable
 		if(transform.position.z < _player.transform.position.z-15f)
 		{
 			OnMissileDestroy();
+			return;
 		}
 
 		float distanceToPLayer = transform.position.z - _player.transform.position.z;

@@ -179,6 +179,33 @@ public class NivelTests
 	}
 
 	[Fact]
+	public void J2_PesosTodosACeroEligenElUltimo()
+	{
+		Arena(dif: 1);
+		BloquePadre[] dos = { Engine.Prefab("A").AddComponent<BloqueSimple>(), Engine.Prefab("B").AddComponent<BloqueSimple>() };
+		BloqueSimple s = Go("S", Vector3.zero).AddComponent<BloqueSimple>();
+		s._posiblesBloques = dos;
+		s._probabilidades = new float[] { 1, 1 };
+		s._multiprobabilidades = new[] { new BloqueProbabilidad(new float[] { 1, 0 }), new BloqueProbabilidad(new float[] { 1, 0 }) };
+		BloqueBifurcacion f = Go("F", Vector3.zero).AddComponent<BloqueBifurcacion>();
+		f._posiblesBloques = dos;
+		f._probabilidades = new float[] { 0, 0 };
+		Bloque b = Go("B", Vector3.zero).AddComponent<Bloque>();
+		b._posiblesBloques = new[] { Engine.Prefab("C").AddComponent<Bloque>(), Engine.Prefab("D").AddComponent<Bloque>() };
+		b._probabilidades = new float[] { 0, 0 };
+		GeneradorSinOcupacion g = Go("G", Vector3.zero).AddComponent<GeneradorSinOcupacion>();
+		g._posiblesElementos = new[] { Engine.Prefab("X").transform, Engine.Prefab("Y").transform };
+		g._multiprobabilidades = new[] { new ElementoProbabilidad(new float[] { 1, 0 }), new ElementoProbabilidad(new float[] { 1, 0 }) };
+		g._probabilidadDeHueco = 100;
+		Engine.Frame();
+		Assert.Same(dos[1], s.getBloqueSiguiente());
+		Assert.Same(dos[1], f.getBloqueSiguiente());
+		Assert.Same(b._posiblesBloques[1], b.getBloqueSiguiente());
+		g.Generar();
+		Assert.Equal("Y(Clone)", g.transform.GetChild(0).name);
+	}
+
+	[Fact]
 	public void J3_CompiVuelaLaRutaEnOrden()
 	{
 		Juego.Cargar("Tutorial");
