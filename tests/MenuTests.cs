@@ -9,7 +9,7 @@ using UnityEngine.VR;
 using VRStandardAssets.Utils;
 using Xunit;
 
-/// <summary>The menu jobs (design section 7, J10 to J23), driven as the host's commands drive them.</summary>
+/// <summary>The menu, loading, purchase and summary scenes and the touchpad, driven as the host's commands drive them.</summary>
 public class MenuTests
 {
 	static readonly string[] Misiones = { "MenuMision0", "MenuMision1", "MenuMision2", "Leaderboard0", "Leaderboard1", "Leaderboard2" };

@@ -8,12 +8,12 @@ public class NivelTests
 {
 	public class Diana : MonoBehaviour, iDamageable
 	{
-		public List<float> d = new List<float>();
-		public void RecibeDamage(float x, Vector3 p) { d.Add(x); }
+		public List<float> danos = new List<float>();
+		public void RecibeDamage(float damage, Vector3 impactPoint) { danos.Add(damage); }
 	}
 
-	static Transform P { get { return Juego.Find<PlayerControl>("Player").transform; } }
-	static CintaTransportadoraBifurcacion C2 { get { return Juego.Find<CintaTransportadoraBifurcacion>("Cinta"); } }
+	static Transform Player { get { return Juego.Find<PlayerControl>("Player").transform; } }
+	static CintaTransportadoraBifurcacion CintaBifurcacion { get { return Juego.Find<CintaTransportadoraBifurcacion>("Cinta"); } }
 
 	static void Cerca(Vector3 a, Vector3 b, float t = 0.05f) { Assert.True(Vector3.Distance(a, b) < t, a + " != " + b); }
 
@@ -81,10 +81,10 @@ public class NivelTests
 	}
 
 	[Fact]
-	public void J1_CintaInfinitaEncadenaYMantieneBloquesDelante()
+	public void CintaInfinitaEncadenaYMantieneBloquesDelante()
 	{
 		Juego.Cargar("Tutorial");
-		Transform cinta = GameObject.Find("Cinta").transform, p = P;
+		Transform cinta = GameObject.Find("Cinta").transform, p = Player;
 		Bloque[] b = cinta.GetComponentsInChildren<Bloque>();
 		Assert.Equal(4, b.Length);
 		GameObject primero = b[0].gameObject;
@@ -110,11 +110,11 @@ public class NivelTests
 	}
 
 	[Fact]
-	public void J2_CintaConBifurcacionSeDetieneYSigueLaRama()
+	public void CintaConBifurcacionSeDetieneYSigueLaRama()
 	{
 		Juego.Cargar("FinalTest");
 		Engine.Frame();
-		CintaTransportadoraBifurcacion c = C2;
+		CintaTransportadoraBifurcacion c = CintaBifurcacion;
 		BloquePadre[] b = c._MisBloques.Where(x => x != null).ToArray();
 		Cadena(b);
 		Assert.True(c._bifurcando);
@@ -123,7 +123,7 @@ public class NivelTests
 		int hijos = c.transform.childCount;
 		for (int i = 0; i < 900 && c._MisBloques[0] != f; i++, Engine.Frame()) Assert.Equal(hijos, c.transform.childCount);
 		Assert.Same(f, c._MisBloques[0]);
-		Assert.InRange(f._bifurcacionPoints[1].position.z - P.position.z, 24, 25.5f);
+		Assert.InRange(f._bifurcacionPoints[1].position.z - Player.position.z, 24, 25.5f);
 		Assert.Equal("NextRecta", f._nextPoint.name);
 		Engine.Run(0.1f);
 		Cadena(c._MisBloques);
@@ -133,16 +133,16 @@ public class NivelTests
 	}
 
 	[Fact]
-	public void J2_BifurcacionEnMedioEsLaColaYSeTomaLaRamaIzquierda()
+	public void BifurcacionEnMedioEsLaColaYSeTomaLaRamaIzquierda()
 	{
 		Antes("FinalTest");
-		CintaTransportadoraBifurcacion c = C2;
+		CintaTransportadoraBifurcacion c = CintaBifurcacion;
 		c._BloquesIniciales = new[] { c._BloquesIniciales[1] };
 		Engine.Run(0.1f);
 		StatePatternCompi compi = Juego.Find<StatePatternCompi>("Compi");
 		BloqueBifurcacion f = (BloqueBifurcacion)c._MisBloques[1];
 		Assert.Equal(1, c._indiceUltimo);
-		P.position = new Vector3(-30, 0, P.position.z);
+		Player.position = new Vector3(-30, 0, Player.position.z);
 		Engine.Run(6);
 		Assert.Same(f, c._MisBloques[0]);
 		Assert.Equal("NextIzquierda", f._nextPoint.name);
@@ -157,10 +157,10 @@ public class NivelTests
 	}
 
 	[Fact]
-	public void J2_DetenerCreacionYStartManual()
+	public void DetenerCreacionYStartManual()
 	{
 		Antes("FinalTest");
-		CintaTransportadoraBifurcacion c = C2;
+		CintaTransportadoraBifurcacion c = CintaBifurcacion;
 		c._crearAlInicio = false;
 		Engine.Run(1);
 		Assert.Equal(0, c.transform.childCount);
@@ -173,13 +173,13 @@ public class NivelTests
 		c.DetenerCreacion();
 		Engine.Run(1.1f);
 		Assert.Equal(0, c.transform.childCount);
-		P.position = new Vector3(0, 0, 1000);
+		Player.position = new Vector3(0, 0, 1000);
 		Engine.Run(0.5f);
 		Assert.Equal(0, c.transform.childCount);
 	}
 
 	[Fact]
-	public void J2_PesosTodosACeroEligenElUltimo()
+	public void PesosTodosACeroEligenElUltimo()
 	{
 		Arena(dif: 1);
 		BloquePadre[] dos = { Engine.Prefab("A").AddComponent<BloqueSimple>(), Engine.Prefab("B").AddComponent<BloqueSimple>() };
@@ -206,7 +206,7 @@ public class NivelTests
 	}
 
 	[Fact]
-	public void J3_CompiVuelaLaRutaEnOrden()
+	public void CompiVuelaLaRutaEnOrden()
 	{
 		Juego.Cargar("Tutorial");
 		StatePatternCompi compi = Juego.Find<StatePatternCompi>("Compi");
@@ -228,13 +228,13 @@ public class NivelTests
 	}
 
 	[Fact]
-	public void J4_ObstaculosEnCeldasLibresDeLaMatriz()
+	public void ObstaculosEnCeldasLibresDeLaMatriz()
 	{
 		Juego.Cargar("FinalTest");
-		P.position = new Vector3(0, 0, -1000);
+		Player.position = new Vector3(0, 0, -1000);
 		Engine.Run(0.2f);
 		int terrestres = 0;
-		foreach (MatrizGeneracionAleatoria m in C2.GetComponentsInChildren<MatrizGeneracionAleatoria>())
+		foreach (MatrizGeneracionAleatoria m in CintaBifurcacion.GetComponentsInChildren<MatrizGeneracionAleatoria>())
 		{
 			bool[,,] o = new bool[3, 2, 4];
 			Obstaculo[] obs = m.GetComponentsInChildren<Obstaculo>();
@@ -259,7 +259,7 @@ public class NivelTests
 	}
 
 	[Fact]
-	public void J4_CeldasFueraIgnoradasYNuncaCompartidas()
+	public void CeldasFueraIgnoradasYNuncaCompartidas()
 	{
 		HashSet<bool> primero = new HashSet<bool>();
 		for (int s = 1; s <= 4; s++)
@@ -278,7 +278,7 @@ public class NivelTests
 	}
 
 	[Fact]
-	public void J4_HuecoSegunDificultadLimitadaALaUltima()
+	public void HuecoSegunDificultadLimitadaALaUltima()
 	{
 		foreach (int dif in new[] { 0, 5 })
 		{
@@ -293,11 +293,11 @@ public class NivelTests
 	}
 
 	[Fact]
-	public void J5_GeneradoresLibresLanzanMisiles()
+	public void GeneradoresLibresLanzanMisiles()
 	{
 		Juego.Cargar("FinalTest");
 		Engine.Run(0.5f);
-		GeneradorSinOcupacion[] g = C2.GetComponentsInChildren<GeneradorSinOcupacion>();
+		GeneradorSinOcupacion[] g = CintaBifurcacion.GetComponentsInChildren<GeneradorSinOcupacion>();
 		GeneradorSinOcupacion[] libres = g.Where(x => !(x is GeneradorIntermitente)).ToArray();
 		Assert.All(libres, x => Assert.InRange(x.transform.childCount, 0, 1));
 		Assert.Contains(libres, x => x.transform.childCount == 1 && x.transform.GetChild(0).name.StartsWith("Misil"));
@@ -311,7 +311,7 @@ public class NivelTests
 	}
 
 	[Fact]
-	public void J5_EleccionPonderadaPorDificultad()
+	public void EleccionPonderadaPorDificultad()
 	{
 		Arena();
 		GeneradorSinOcupacion g = Go("G", Vector3.zero).AddComponent<GeneradorSinOcupacion>();
@@ -333,7 +333,7 @@ public class NivelTests
 	}
 
 	[Fact]
-	public void J6_PrevisualizacionDeOcupacion()
+	public void PrevisualizacionDeOcupacion()
 	{
 		Juego.Cargar("EditorOcupacion");
 		Obstaculo o = Juego.Find<Obstaculo>("Obstaculo");
@@ -370,7 +370,7 @@ public class NivelTests
 	}
 
 	[Fact]
-	public void J7_MisilApuntaAlPuntoPredichoYExplota()
+	public void MisilApuntaAlPuntoPredichoYExplota()
 	{
 		Diana d = Arena();
 		Misil m = NuevoMisil(new Vector3(100, 0, 100), -Vector3.right);
@@ -378,24 +378,24 @@ public class NivelTests
 		Vector3 a = m.transform.position, f = m.transform.forward;
 		Assert.True(a.z + f.z * (-a.x / f.x) > d.transform.position.z + 20);
 		Engine.Run(4);
-		Assert.Equal(new[] { 200f }, d.d);
+		Assert.Equal(new[] { 200f }, d.danos);
 		Assert.False(m.gameObject.activeSelf);
 		Cerca(m.transform.position, Raices("Explosion(Clone)").Single().transform.position, 3);
 	}
 
 	[Fact]
-	public void J7_MisilDetrasDelPlayerSeRetira()
+	public void MisilDetrasDelPlayerSeRetira()
 	{
 		Diana d = Arena();
 		Misil m = NuevoMisil(new Vector3(0, 0, -20), Vector3.forward);
 		Engine.Run(3);
 		Assert.False(m.gameObject.activeSelf);
-		Assert.Empty(d.d);
+		Assert.Empty(d.danos);
 		Assert.Empty(Raices("Explosion(Clone)"));
 	}
 
 	[Fact]
-	public void J8_MisilDePlayerVaAlObjetivoYExplota()
+	public void MisilDePlayerVaAlObjetivoYExplota()
 	{
 		Juego.Cargar("FinalTest");
 		MisilDePlayer m = Juego.Find<MisilDePlayer>("MisilDePlayer");
@@ -403,13 +403,13 @@ public class NivelTests
 		Diana d = o.AddComponent<Diana>();
 		o.transform.position = new Vector3(25, 2, 120);
 		Engine.Run(3);
-		Assert.Equal(new[] { 200f }, d.d);
+		Assert.Equal(new[] { 200f }, d.danos);
 		Assert.False(m.gameObject.activeSelf);
 		Assert.Contains(Raices("Explosion(Clone)"), x => Vector3.Distance(x.transform.position, o.transform.position) < 3);
 	}
 
 	[Fact]
-	public void J8_MisilDePlayerSinObjetivoSigueRecto()
+	public void MisilDePlayerSinObjetivoSigueRecto()
 	{
 		Juego.Cargar("FinalTest");
 		MisilDePlayer m = Juego.Find<MisilDePlayer>("MisilDePlayer");
@@ -422,18 +422,18 @@ public class NivelTests
 	}
 
 	[Fact]
-	public void J9_MisilRectoEsperaAlPlayerYGolpea()
+	public void MisilRectoEsperaAlPlayerYGolpea()
 	{
 		Juego.Cargar("FinalTest");
-		Diana d = P.gameObject.AddComponent<Diana>();
-		Transform p = P;
+		Diana d = Player.gameObject.AddComponent<Diana>();
+		Transform p = Player;
 		p.position = new Vector3(0, 0, -150);
 		Dictionary<MisilRecto, float> z = new Dictionary<MisilRecto, float>();
 		bool espero = false, volo = false;
 		for (int f = 0; f < 60 * 14; f++)
 		{
 			Engine.Frame();
-			foreach (MisilRecto m in C2.GetComponentsInChildren<MisilRecto>())
+			foreach (MisilRecto m in CintaBifurcacion.GetComponentsInChildren<MisilRecto>())
 			{
 				float dz = z.ContainsKey(m) ? z[m] - m.transform.position.z : 0;
 				bool movio = dz > 0 && dz < 5;
@@ -447,20 +447,20 @@ public class NivelTests
 			}
 		}
 		Assert.True(espero && volo);
-		Assert.Contains(650f, d.d);
+		Assert.Contains(650f, d.danos);
 	}
 
 	[Fact]
-	public void J9_MisilRectoDerribadoYReusadoEsperaDeNuevo()
+	public void MisilRectoDerribadoYReusadoEsperaDeNuevo()
 	{
 		Juego.Cargar("FinalTest");
-		Diana d = P.gameObject.AddComponent<Diana>();
-		P.position = new Vector3(50, 0, 0);
+		Diana d = Player.gameObject.AddComponent<Diana>();
+		Player.position = new Vector3(50, 0, 0);
 		Engine.Run(0.2f);
-		MisilRecto m = C2.GetComponentsInChildren<MisilRecto>().First();
+		MisilRecto m = CintaBifurcacion.GetComponentsInChildren<MisilRecto>().First();
 		Transform t = m.transform.parent, g = t.parent;
 		// It flies first, so the pool hands back a launcher whose missile has moved away from it.
-		P.position = new Vector3(50, 0, t.position.z - 190);
+		Player.position = new Vector3(50, 0, t.position.z - 190);
 		Engine.Run(1);
 		Assert.True(Vector3.Distance(m.transform.position, t.position) > 10);
 		Vector3 tiro = m.transform.position + Vector3.up;
@@ -468,15 +468,15 @@ public class NivelTests
 		Assert.False(t.gameObject.activeSelf);
 		Assert.Contains(Raices("Explosion(Clone)"), x => x.activeSelf && Vector3.Distance(x.transform.position, tiro) < 0.01f);
 		Transform prefab = g.GetComponent<GeneradorObstaculoEnEspacio>()._posiblesElementos.Single(x => x.name == "Misil_terrestre").transform;
-		Vector3 lejos = new Vector3(50, 0, P.position.z + 300);
+		Vector3 lejos = new Vector3(50, 0, Player.position.z + 300);
 		Assert.Same(t, F3DPool.instance.Spawn(prefab, lejos, Quaternion.identity, g));
 		Cerca(lejos, m.transform.position);
 		lejos = m.transform.position;
 		Engine.Run(0.5f);
 		Assert.Equal(lejos, m.transform.position);
-		m.transform.position = new Vector3(50, 0, P.position.z + 60);
+		m.transform.position = new Vector3(50, 0, Player.position.z + 60);
 		Engine.Run(2);
-		Assert.Equal(new[] { 650f }, d.d.Where(x => x == 650));
+		Assert.Equal(new[] { 650f }, d.danos.Where(x => x == 650));
 		Assert.False(t.gameObject.activeSelf);
 	}
 }
