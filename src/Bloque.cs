@@ -56,14 +56,12 @@ public class Bloque : MonoBehaviour {
         // With limits 1, 4, 6, a value of 2.5 falls below 4 and picks the second block.
         // _posiblesBloques must match _probabilidades in length.
         float valorElegido = Random.Range(0f, _probabilidadMax);
-        int indiceParaBloqueRecorrido = -1;
         int i = 0;
         // The draw can equal the maximum, and all weights can be 0: what no range takes is the last.
         for (; i < _rangosProbabilidades.Length - 1; i++)
         {
             if (valorElegido < _rangosProbabilidades[i])
             {
-                indiceParaBloqueRecorrido = i;
                 break;
             }
         }

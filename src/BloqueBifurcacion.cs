@@ -45,13 +45,11 @@ public class BloqueBifurcacion : BloquePadre
         // A draw in [0,max) lands in the first range whose limit exceeds it; a draw of 4 picks
         // index 1. A draw of max, or any draw when all weights are 0, falls to the last.
         float random = Random.Range(0f, _probabilidadMax);
-        int indiceBloque = -1;
         int i = 0;
         for (; i < _rangosProbabilidades.Length - 1; i++)
         {
             if (random < _rangosProbabilidades[i])
             {
-                indiceBloque = i;
                 break;
             }
         }

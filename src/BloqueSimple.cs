@@ -42,14 +42,12 @@ public class BloqueSimple : BloquePadre {
 	public override BloquePadre getBloqueSiguiente()
 	{
 		float random = Random.Range(0f, _probabilidadMax);
-		int indiceBloque = -1;
 		int i = 0;
 		// The draw can equal the maximum, and all weights can be 0: what no range takes is the last.
 		for (; i < _rangosProbabilidades.Length - 1; i++)
 		{
             if (random < _rangosProbabilidades[i])
 			{
-				indiceBloque = i;
 				break;
 			}
 		}
