@@ -68,11 +68,9 @@ public class CintaTransportadora : MonoBehaviour {
         {
             //borro el first y meto un nuevo ultimo
             Bloque ultimo = _MisBloques[_indiceUltimo];
-            Vector3 pos = new Vector3();
-            Quaternion rot = new Quaternion();
             Transform next = ultimo._nextPoint;
-            pos = next.position;
-            rot = next.rotation;
+            Vector3 pos = next.position;
+            Quaternion rot = next.rotation;
             Bloque nuevo = Instantiate(_MisBloques[_indiceUltimo].getBloqueSiguiente(), pos, rot) as Bloque;
 
 

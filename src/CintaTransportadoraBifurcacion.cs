@@ -82,11 +82,9 @@ public class CintaTransportadoraBifurcacion : MonoBehaviour {
             {
                 BloqueSimple ultimo = (BloqueSimple)_MisBloques[_indiceUltimo];
 
-                Vector3 pos = new Vector3();
-                Quaternion rot = new Quaternion();
                 Transform next = ultimo._nextPoint;
-                pos = next.position;
-                rot = next.rotation;
+                Vector3 pos = next.position;
+                Quaternion rot = next.rotation;
                 BloquePadre nuevo = Instantiate(ultimo.getBloqueSiguiente(), pos, rot) as BloquePadre;                
 				// Head is destroyed after a delay; its slot is reused at once for the new tail.
 				StartCoroutine(DestroyConRetraso(_MisBloques[_indicePrimero].gameObject));
@@ -104,8 +102,6 @@ public class CintaTransportadoraBifurcacion : MonoBehaviour {
             // Checked after the append, so a fork that just became the tail stops recycling.
             if (_MisBloques[_indiceUltimo].GetType() == typeof(BloqueBifurcacion))
             {
-                BloqueBifurcacion ultimo = (BloqueBifurcacion)_MisBloques[_indiceUltimo];
-
                 _bifurcando = true;
             }
             
@@ -151,8 +147,6 @@ public class CintaTransportadoraBifurcacion : MonoBehaviour {
     /// </summary>
     IEnumerator CrearBloquesIniciales()
     {
-        Vector3 posicionDelNuevo = Vector3.zero;
-        Quaternion rotacionNuevo = transform.rotation;
         _reconstruyendo = true;
 
 
@@ -162,8 +156,8 @@ public class CintaTransportadoraBifurcacion : MonoBehaviour {
             BloquePadre anterior = _MisBloques[i - 1];
             Transform next = anterior._nextPoint;
 
-            posicionDelNuevo = next.position;
-            rotacionNuevo = next.rotation;
+            Vector3 posicionDelNuevo = next.position;
+            Quaternion rotacionNuevo = next.rotation;
 
             BloquePadre nuevo = Instantiate(anterior.getBloqueSiguiente(), posicionDelNuevo, rotacionNuevo) as BloquePadre;
             nuevo.transform.parent = transform;

@@ -262,7 +262,7 @@ public class EscenaMuerte : MonoBehaviour {
         if (rank == 1)
         {
             _audioBestRank.Play();
-            _rank.text = 1 + string.Empty;
+            _rank.text = rank + string.Empty;
             _iconRenderer.material.SetTexture("_MainTex", _bestRankTexture);
             _textoNewRecord.gameObject.SetActive(false);
             _textoSystemFailure.gameObject.SetActive(false);

@@ -44,7 +44,7 @@ public class GPGLeaderboard : MonoBehaviour
 			{
 				Debug.Log("Login failed");
 				// Runs on failure too, so the user name may be empty here.
-				Debug.Log(("Nombre de usuario: " + Social.localUser.userName));
+				Debug.Log("Nombre de usuario: " + Social.localUser.userName);
 			}
 		});
 	}

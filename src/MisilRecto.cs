@@ -66,7 +66,7 @@ public class MisilRecto : MonoBehaviour, iDamageable
 			// Usamos ese desplazamiento para el ray para saber si chocamos
 			// cuidado que también podria chocar con la base misiles, ugh
 			float minLength = transform.position.z;
-			Vector3 maxLength = _bloquePadre._nextPoint.transform.position;
+			Vector3 maxLength = _bloquePadre._nextPoint.position;
 
 			RaycastHit hit;
 			// The ray starts 2 m behind the nose so hits right at the tip still count. It is only
@@ -102,7 +102,7 @@ public class MisilRecto : MonoBehaviour, iDamageable
 		F3DPool pool = F3DPool.instance;
 		// The parent object is what goes back to the pool, so it is reparented under the pool
 		// first.
-		transform.parent.transform.parent = pool.transform;
+		transform.parent.parent = pool.transform;
 		pool.Despawn (transform.parent);
 	}
 
