@@ -73,14 +73,14 @@ public class BloqueSimple : BloquePadre {
 			{			
 				if (_multiprobabilidades[i] == null)
 				{
-					float[] _probabilidadsC = new float[1];
-					_probabilidadsC[0] = _probabilidades[i];
-					_multiprobabilidades[i] = new BloqueProbabilidad(_probabilidadsC);
+					float[] probabilidadesCopiadas = new float[1];
+					probabilidadesCopiadas[0] = _probabilidades[i];
+					_multiprobabilidades[i] = new BloqueProbabilidad(probabilidadesCopiadas);
 				}
 				else if (_multiprobabilidades[i]._probabilidades == null || _multiprobabilidades[i]._probabilidades.Length<1){
-					float[] _probabilidadsC = new float[1];
-					_probabilidadsC[0] = _probabilidades[i];
-					_multiprobabilidades[i] = new BloqueProbabilidad(_probabilidadsC);
+					float[] probabilidadesCopiadas = new float[1];
+					probabilidadesCopiadas[0] = _probabilidades[i];
+					_multiprobabilidades[i] = new BloqueProbabilidad(probabilidadesCopiadas);
 				}
 				else
 				{

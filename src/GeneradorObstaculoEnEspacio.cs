@@ -80,13 +80,13 @@ public class GeneradorObstaculoEnEspacio : IGenerador {
 	/// An obstacle fits when none of its cells land on an occupied cell; cells outside the grid
 	/// never block it.
 	/// </summary>
-	private bool Cabe(Obstaculo obstaculo, Vector3 posicionDeInstanciacion, MatrizGeneracionAleatoria matrizAleatoria)
+	private bool Cabe(Obstaculo obstaculo, Vector3 posicionEnMatriz, MatrizGeneracionAleatoria matrizAleatoria)
 	{
-		List<Vector3> posicionEnMatriz = obstaculo.ocupacion;
-		foreach(Vector3 posicion in posicionEnMatriz)
+		List<Vector3> ocupacion = obstaculo.ocupacion;
+		foreach(Vector3 posicion in ocupacion)
 		{
 			//cambio de referencia desde LOCAL (Con respecto al pivote del bloque en la matriz) a GLOBAL (respecto al 0,0,0 de la matriz)
-			Vector3 posicionMatrizGlobal = posicionDeInstanciacion+posicion;
+			Vector3 posicionMatrizGlobal = posicionEnMatriz+posicion;
 			// The bounds test comes first so the array is never indexed out of range.
 			if (EstaPosicionDentroDeLimitesDeMatriz(posicionMatrizGlobal, matrizAleatoria) && EstaPosicionOcupada(posicionMatrizGlobal, matrizAleatoria))
 				return false;
@@ -97,10 +97,10 @@ public class GeneradorObstaculoEnEspacio : IGenerador {
 	/// <summary>
 	/// Marks every in-grid cell of the obstacle as taken; cells outside the grid are dropped.
 	/// </summary>
-	private void Ocupar(Obstaculo obstaculo, Vector3 posicionDeInstanciacion, MatrizGeneracionAleatoria matrizAleatoria){
-		List<Vector3> posicionEnMatriz = obstaculo.ocupacion;
-		foreach(Vector3 posicion in posicionEnMatriz){
-			Vector3 posicionMatrizGlobal = posicionDeInstanciacion+posicion;//Cambio de referencia desde LOCAL (Con respecto al pivote del bloque en la matriz) a GLOBAL (respecto al 0,0,0 de la matriz)
+	private void Ocupar(Obstaculo obstaculo, Vector3 posicionEnMatriz, MatrizGeneracionAleatoria matrizAleatoria){
+		List<Vector3> ocupacion = obstaculo.ocupacion;
+		foreach(Vector3 posicion in ocupacion){
+			Vector3 posicionMatrizGlobal = posicionEnMatriz+posicion;//Cambio de referencia desde LOCAL (Con respecto al pivote del bloque en la matriz) a GLOBAL (respecto al 0,0,0 de la matriz)
 
 			if(EstaPosicionDentroDeLimitesDeMatriz(posicionMatrizGlobal, matrizAleatoria))
 			{

@@ -36,11 +36,11 @@ public class GeneradorObstaculoEnPuntoConcreto : IGenerador {
 	/// Same rule as the space generator: occupied in-grid cells block the obstacle, and out-of-grid
 	/// cells are ignored.
 	/// </summary>
-	private bool Cabe(Obstaculo obstaculo, Vector3 posicionDeInstanciacion, MatrizGeneracionAleatoria matrizAleatorio) {
-		List<Vector3> posicionEnMatriz = obstaculo.ocupacion;
-		foreach (Vector3 posicion in posicionEnMatriz) {
+	private bool Cabe(Obstaculo obstaculo, Vector3 posicionEnMatriz, MatrizGeneracionAleatoria matrizAleatorio) {
+		List<Vector3> ocupacion = obstaculo.ocupacion;
+		foreach (Vector3 posicion in ocupacion) {
 			//cambio de referencia desde LOCAL (Con respecto al pivote del bloque en la matriz) a GLOBAL (respecto al 0,0,0 de la matriz)
-			Vector3 posicionMatrizGlobal = posicionDeInstanciacion + posicion;
+			Vector3 posicionMatrizGlobal = posicionEnMatriz + posicion;
 
 
 			// The && short-circuits, so the array is read only after all bounds checks pass.
@@ -54,10 +54,10 @@ public class GeneradorObstaculoEnPuntoConcreto : IGenerador {
 		return true;
 	}
 
-	private void Ocupar(Obstaculo obstaculo, Vector3 posicionDeInstanciacion, MatrizGeneracionAleatoria matrizAleatorio) {
-		List<Vector3> posicionEnMatriz = obstaculo.ocupacion;
-		foreach (Vector3 posicion in posicionEnMatriz) {
-			Vector3 posicionMatrizGlobal = posicionDeInstanciacion + posicion;//Cambio de referencia desde LOCAL (Con respecto al pivote del bloque en la matriz) a GLOBAL (respecto al 0,0,0 de la matriz)
+	private void Ocupar(Obstaculo obstaculo, Vector3 posicionEnMatriz, MatrizGeneracionAleatoria matrizAleatorio) {
+		List<Vector3> ocupacion = obstaculo.ocupacion;
+		foreach (Vector3 posicion in ocupacion) {
+			Vector3 posicionMatrizGlobal = posicionEnMatriz + posicion;//Cambio de referencia desde LOCAL (Con respecto al pivote del bloque en la matriz) a GLOBAL (respecto al 0,0,0 de la matriz)
 
 			if (posicionMatrizGlobal.x < matrizAleatorio._dimensiones.x && posicionMatrizGlobal.x >= 0 &&
 				posicionMatrizGlobal.y < matrizAleatorio._dimensiones.y && posicionMatrizGlobal.y >= 0 &&

@@ -69,11 +69,11 @@ public class GeneradorSinOcupacion : ListaDeProbabilidades {
 			{			
 				if (_multiprobabilidades[i] == null)
 				{
-					float[] _probabilidadsC = new float[1];
+					float[] probabilidadesCopiadas = new float[1];
 					// Requires _probabilidades to have at least as many entries as
 					// _posiblesElementos.
-					_probabilidadsC[0] = _probabilidades[i];
-					_multiprobabilidades[i] = new ElementoProbabilidad(_probabilidadsC);
+					probabilidadesCopiadas[0] = _probabilidades[i];
+					_multiprobabilidades[i] = new ElementoProbabilidad(probabilidadesCopiadas);
 				}
 			}
 	   }

@@ -54,9 +54,9 @@ public abstract class IGenerador : ListaDeProbabilidades {
 				{			
 					if (_multiprobabilidades[i] == null)
 					{
-						float[] _probabilidadsC = new float[1];
-						_probabilidadsC[0] = _probabilidades[i];
-						_multiprobabilidades[i] = new ElementoProbabilidad(_probabilidadsC);
+						float[] probabilidadesCopiadas = new float[1];
+						probabilidadesCopiadas[0] = _probabilidades[i];
+						_multiprobabilidades[i] = new ElementoProbabilidad(probabilidadesCopiadas);
 					}
 				}
 			}

@@ -48,10 +48,10 @@ public class MisilRecto : MonoBehaviour, iDamageable
 			return;
 		}
 
-		float distanceToPLayer = transform.position.z - _player.transform.position.z;
+		float distanceToPlayer = transform.position.z - _player.transform.position.z;
 
 		// The launch frame only sets the flag, so movement starts on the next frame.
-		if (!_arrancado && distanceToPLayer < 200f) {
+		if (!_arrancado && distanceToPlayer < 200f) {
 			_arrancado = true;
 		} else if (_arrancado){
 
@@ -65,13 +65,13 @@ public class MisilRecto : MonoBehaviour, iDamageable
 			
 			// Usamos ese desplazamiento para el ray para saber si chocamos
 			// cuidado que también podria chocar con la base misiles, ugh
-			float minLength = transform.position.z;
-			Vector3 maxLength = _bloquePadre._nextPoint.position;
+			float posicionZ = transform.position.z;
+			Vector3 posicionNextPoint = _bloquePadre._nextPoint.position;
 
 			RaycastHit hit;
 			// The ray starts 2 m behind the nose so hits right at the tip still count. It is only
 			// cast while the missile is more than 2 m before the next point's z.
-			if (minLength < maxLength.z - 2f && Physics.Raycast (transform.position - transform.forward * 2f, transform.forward, out hit, movement * _RayCastMultiplier, _layerMask)) {
+			if (posicionZ < posicionNextPoint.z - 2f && Physics.Raycast (transform.position - transform.forward * 2f, transform.forward, out hit, movement * _RayCastMultiplier, _layerMask)) {
 				ComprobarChoqueConPlayer (hit);
 				Explosion(hit.point);
 			}
