@@ -1,11 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds no state or behaviour; only its empty constructor remains.
+/// Holds no state or behaviour.
 /// </summary>
 public class DaydreamInputOld : MonoBehaviour {
-
-	public DaydreamInputOld()
-	{
-	}
 }
